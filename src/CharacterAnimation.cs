@@ -25,6 +25,7 @@ public class CharacterAnimation : MonoBehaviour {
         col = GetComponentInChildren<BoxCollider>();
         animator = GetComponent<Animator>();
         animator.SetBool("Run", true);
+        select(PlayerPrefs.GetInt("cur_player", 0));
     }
 
     /// <summary>
