@@ -598,9 +598,10 @@ public class MenuManager : MonoBehaviour
 							ShowPanel("Panel_Over");
 							foreach (UISprite r in FindUIObject("Panel_Over").GetComponentsInChildren<UISprite>())
 							{
-								// The background sprite is skipped; every other sprite is enabled.
+								// The background sprite is skipped; every other sprite is hidden, so only
+								// the reason's sprite below shows.
 								if (r.name == "Sprite_Back") continue;
-								r.enabled = true;
+								r.enabled = false;
 							}
 					
 							// One sprite per reason, named Sprite_Over_ followed by the reason
