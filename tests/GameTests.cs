@@ -99,7 +99,7 @@ public class GameTests : Scene
 	}
 
 	[Fact]
-	public void Magnet_LastsTimeMagnetSeconds_BlinksOnlyInTheLast2()
+	public void PowerUps_Magnet_LastsTimeMagnetSeconds_BlinksOnlyInTheLast2()
 	{
 		PlayerPrefs.SetInt("time_magnet", 4);
 		LoadRun();
@@ -114,7 +114,7 @@ public class GameTests : Scene
 	}
 
 	[Fact]
-	public void Shield_MakesThePlayerATrigger_CantRestartWhileItLasts()
+	public void PowerUps_Shield_MakesThePlayerATrigger_CantRestartWhileItLasts()
 	{
 		LoadRun();
 		Run("send Road/Player/Magnet GetItem shield");
