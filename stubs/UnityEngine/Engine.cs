@@ -159,9 +159,9 @@ namespace UnityEngine
 
         internal static IEnumerable<MonoBehaviour> Behaviours() => GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>();
 
-        static bool Running(MonoBehaviour b) => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy;
+        static bool Running(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(IEnumerator body)
         {
             var routine = new Routine { body = body };
             if (Step(routine, frameCount)) routines.Add(routine);

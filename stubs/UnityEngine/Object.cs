@@ -89,10 +89,10 @@ namespace UnityEngine
         // the value (a plain value converted to it) before one with none.
         bool Deliver(string methodName, object value)
         {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
             bool received = false;
             foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray())
             {
-                var flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
                 foreach (var method in behaviour.GetType().GetMethods(flags).Where(m => m.Name == methodName).OrderBy(m => m.GetParameters().Length == 0))
                 {
                     var parameters = method.GetParameters();
@@ -154,7 +154,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public static void print(object message) => Debug.Log(message);
-        public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(routine);
     }
 
     public class Transform : Component, IEnumerable
