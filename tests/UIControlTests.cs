@@ -12,7 +12,7 @@ public class UIControlTests : Scene
 	static Drawn DrawnAs(string kind) => GUI.drawn.Single(d => d.kind == kind);
 
 	[Fact]
-	public void Layout_ResolvesEachCoordinateType_DrawsByLevel_RotatesAroundCentre()
+	public void Layout_ResolvesEachCoordinateType_DrawsByLevel_RotatesAroundCentre_AChildMovedToTheTopDrawsAsARoot()
 	{
 		Assert.Equal(new Rect(80, 60, 640, 480), Control("Root").rect);
 		Assert.Equal(new[] { "Label", "Button", "Texture", "RepeatButton", "TextField", "PasswordField" }, GUI.drawn.Select(d => d.kind));
@@ -23,6 +23,9 @@ public class UIControlTests : Scene
 		Assert.Equal(new Rect(160, 300, 400, 30), DrawnAs("TextField").rect);
 		Assert.Equal((10f, new Vector2(250, 90)), (DrawnAs("Label").rotation, DrawnAs("Label").pivot));
 		Assert.Equal(0f, DrawnAs("Button").rotation);
+		Control("Root/Button/Texture").transform.parent = null;
+		Run("show");
+		Assert.Equal(new Rect(0, 0, 200, 600), DrawnAs("Texture").rect);
 	}
 
 	[Fact]
@@ -57,7 +60,7 @@ public class UIControlTests : Scene
 	}
 
 	[Fact]
-	public void Styles_DefaultByIndexCustomByName_PropertiesWriteTheStyle_OutOfRangeIndexKeepsTheOneBefore()
+	public void Styles_DefaultByIndexCustomByName_PropertiesWriteTheControlsOwnCopy_OutOfRangeIndexKeepsTheOneBefore()
 	{
 		Assert.Equal(new[] { "box", "button", "label", "textarea", "textfield" }, Control("Root").defaultGuiStyleNames);
 		Assert.Equal(new[] { "title" }, Control("Root").customGuiStyleNames);
@@ -66,6 +69,7 @@ public class UIControlTests : Scene
 		button.fontSize = 20;
 		button.normalTextColor = new Color(1, 0, 0);
 		Assert.Equal((20, 1f, 0f), (button.guistyle.fontSize, button.guistyle.normal.textColor.r, button.guistyle.normal.textColor.g));
+		Assert.Equal((0, 0f), (button.guiSkin.GetStyle("button").fontSize, button.guiSkin.GetStyle("button").normal.textColor.r));
 		var texture = Control("Root/Button/Texture");
 		texture.selDefaultStyleIndex = 9;
 		Assert.Null(texture.guistyle);

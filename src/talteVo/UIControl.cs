@@ -307,8 +307,8 @@ namespace talteVo {
 					if(catchedTransform.parent != null){
 						_parent = catchedTransform.parent.GetComponent<UIControl>();
 					}
-				}else if(_parent.transform != catchedTransform.parent && catchedTransform.parent != null){
-					_parent = catchedTransform.parent.GetComponent<UIControl>();
+				}else if(_parent.transform != catchedTransform.parent){
+					_parent = catchedTransform.parent != null ? catchedTransform.parent.GetComponent<UIControl>() : null;
 				}
 				return _parent;
 			}
@@ -516,7 +516,8 @@ namespace talteVo {
 					return null;
 				}
 				
-				// In play mode the first style found is kept. In edit mode it is looked up on
+				// Each control keeps its own copy of the skin's style, so its properties change this
+				// control alone. In play mode the first copy is kept. In edit mode it is looked up on
 				// every read so that index changes in the inspector show at once.
 				if(Application.isPlaying && _guistyle != null){
 					return _guistyle;
@@ -525,11 +526,11 @@ namespace talteVo {
 						// An out-of-range index leaves the previously resolved style, or null, in
 						// place.
 						if(selCustomStyleIndex < customGuiStyleNames.Length){
-							_guistyle = guiSkin.GetStyle(customGuiStyleNames[selCustomStyleIndex]);
+							_guistyle = new GUIStyle(guiSkin.GetStyle(customGuiStyleNames[selCustomStyleIndex]));
 						}
 					}else{
 						if(selDefaultStyleIndex < defaultGuiStyleNames.Length){
-							_guistyle = guiSkin.GetStyle(defaultGuiStyleNames[selDefaultStyleIndex]);
+							_guistyle = new GUIStyle(guiSkin.GetStyle(defaultGuiStyleNames[selDefaultStyleIndex]));
 						}
 					}
 				}
@@ -629,13 +630,13 @@ namespace talteVo {
 					if(isAdancedSimpleTexture){
 						if(isSimpleTextureGUI){
 							GUI.DrawTextureWithTexCoords (rect, texture, simpleTextureSourceRect, isSimpleTextureAlphaBlend);
-						}else{
+						}else if(Event.current.type == EventType.Repaint){
 							Graphics.DrawTexture (rect, texture, simpleTextureSourceRect, 0, 0, 0, 0, simpleTextureColor);
 						}
 					}else{
 						if(isSimpleTextureGUI){
 							GUI.DrawTexture (rect, texture);
-						}else{
+						}else if(Event.current.type == EventType.Repaint){
 							Graphics.DrawTexture (rect, texture);
 						}
 					}
@@ -658,8 +659,10 @@ namespace talteVo {
 				}
 				break;
 			case UIControlType.RepeatButton:
-				// Subtracted on every OnGUI event, not once per frame.
-				repeatButtonDelay -= Time.deltaTime;
+				// Subtracted once a frame, in the repaint event.
+				if(Event.current.type == EventType.Repaint){
+					repeatButtonDelay -= Time.deltaTime;
+				}
 				if(guistyle != null){
 					if(GUI.RepeatButton (rect, text, guistyle)){
 						if(recieveObject != null && repeatButtonDelay <= 0){

@@ -138,7 +138,11 @@ namespace UnityEngine
                 }
             foreach (var b in Behaviours().ToList()) if (Running(b)) Call(b, "Update");
             GUI.drawn.Clear();
-            foreach (var b in Behaviours().ToList()) if (Running(b)) Call(b, "OnGUI");
+            foreach (var type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current.type = type;
+                foreach (var b in Behaviours().ToList()) if (Running(b)) Call(b, "OnGUI");
+            }
             foreach (var r in routines.ToList())
                 if (r.frame < frameCount && Time.time >= r.resumeAt && !Step(r, frameCount)) routines.Remove(r);
             Input.EndFrame();

@@ -24,6 +24,8 @@ namespace UnityEngine
     {
         public Color textColor;
         public Texture2D background;
+
+        internal GUIStyleState Copy() => (GUIStyleState)MemberwiseClone();
     }
 
     public class GUIStyle
@@ -34,6 +36,14 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
+
+        public GUIStyle() { }
+
+        public GUIStyle(GUIStyle other)
+        {
+            (name, font, fontSize, fontStyle, alignment) = (other.name, other.font, other.fontSize, other.fontStyle, other.alignment);
+            (normal, hover, active) = (other.normal.Copy(), other.hover.Copy(), other.active.Copy());
+        }
     }
 
     // Enumerates its built-in styles, then its custom ones.
@@ -45,6 +55,15 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => builtIn.Concat(customStyles).GetEnumerator();
     }
 
+    public enum EventType { Layout, Repaint }
+
+    // OnGUI runs once for each event of a frame: the layout, then the repaint.
+    public class Event
+    {
+        public static readonly Event current = new Event();
+        public EventType type;
+    }
+
     public record Drawn(string kind, Rect rect, string text, float rotation, Vector2 pivot);
 
     public static class GUI
@@ -52,8 +71,13 @@ namespace UnityEngine
         // The host's: the controls drawn in the last frame.
         public static readonly List<Drawn> drawn = new List<Drawn>();
 
-        static void Add(string kind, Rect r, string text) => drawn.Add(new Drawn(kind, r, text, GUIUtility.rotation, GUIUtility.pivot));
-        static bool Under(Rect r) => r.Contains(Input.pointer);
+        // Controls draw, take the pointer and take typed text in the repaint event alone.
+        static bool Repaint => Event.current.type == EventType.Repaint;
+        static void Add(string kind, Rect r, string text)
+        {
+            if (Repaint) drawn.Add(new Drawn(kind, r, text, GUIUtility.rotation, GUIUtility.pivot));
+        }
+        static bool Under(Rect r) => Repaint && r.Contains(Input.pointer);
         static string Edit(Rect r, string text) => Under(r) ? text + Input.typed : text;
 
         public static void Label(Rect position, string text, GUIStyle style = null) => Add("Label", position, text);
