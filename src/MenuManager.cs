@@ -372,6 +372,7 @@ public class MenuManager : MonoBehaviour
 		IEnumerator ShowPlayer ()
 		{
 				cur_player = PlayerPrefs.GetInt ("cur_player", 0);
+				cur_price = cur_player == 0 ? 0 : secondCharacterPrice;
 				
 				tarPlayer = GameObject.Find ("Characters/Player_0").transform;
 				

@@ -73,6 +73,9 @@ public class MenuTests : Scene
 		Assert.True(Shown("Panel_Select/Button_Start") && !Shown("Panel_Select/Button_Buy"));
 		Run("send Menu ClickOnNext", "send Menu ClickOnBuy", "send Menu GetOnStart");
 		Assert.Equal(new[] { 100, 1, 0, 2 }, new[] { "total_coin", "buy_player_1", "buy_player_2", "cur_player" }.Select(key => PlayerPrefs.GetInt(key)));
+		Run("send Menu GetOnStore", "send Menu ClickOnPlay", "send Menu ClickOnBuy");
+		Assert.Equal("Coins Required: 200", Text("Panel_Select/Label_Price"));
+		Assert.Equal(0, PlayerPrefs.GetInt("buy_player_2"));
 	}
 
 	[Fact]
