@@ -131,8 +131,11 @@ public class CharacterAnimation : MonoBehaviour {
         PlayerPrefs.SetInt("total_coin", roadScript.coins + PlayerPrefs.GetInt("total_coin", 0));
         //save high score momentarily.
         for(int i =0; i < 5; i++){
-            // The score goes into the first slot it beats. Lower slots are not shifted down.
+            // The score goes into the first slot it beats; that slot and the ones below it move
+            // down one, and the last falls off.
             if(PlayerPrefs.GetInt("high_score_" + i) < roadScript.score){
+                for(int j = 4; j > i; j--)
+                    PlayerPrefs.SetInt("high_score_" + j, PlayerPrefs.GetInt("high_score_" + (j - 1)));
                 PlayerPrefs.SetInt("high_score_" + i, roadScript.score);
                 break;
             }

@@ -12,6 +12,8 @@ public class ItemCapture : MonoBehaviour {
 
     public float magnetTime = 10;
     public float shieldTime = 10;
+    // The running magnet, stopped when another magnet starts over.
+    Coroutine magnet;
 
 
     void Start() {
@@ -55,7 +57,9 @@ public class ItemCapture : MonoBehaviour {
         Debug.Log("got item " + itemName);
         if (itemName == "magnet") {
             AudObj.SendMessage("playSound", "powerUp", SendMessageOptions.RequireReceiver);
-            StartCoroutine(GetMagnet());
+            if (magnet != null)
+                StopCoroutine(magnet);
+            magnet = StartCoroutine(GetMagnet());
         }
         else if (itemName == "shield" && shieldTime == PlayerPrefs.GetInt("time_shield", 10)) {
             AudObj.SendMessage("playSound", "powerUp", SendMessageOptions.RequireReceiver);

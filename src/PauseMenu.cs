@@ -49,6 +49,9 @@ public class PauseMenu : MonoBehaviour{
 		}
 
 		void ClickOnRestart () {
+				// The pause is undone first, since the time scale and the audio pause outlast the load.
+				AudioListener.pause = false;
+				Time.timeScale=ts;
 				Application.LoadLevel ("_game");
 
 		}

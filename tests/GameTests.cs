@@ -26,7 +26,7 @@ public class GameTests : Scene
 	}
 
 	[Fact]
-	public void Pause_TogglesTimeAudioAndButtons_ResumeGivesBackTheEarlierSpeed_RestartReloads()
+	public void Pause_TogglesTimeAudioAndButtons_ResumeGivesBackTheEarlierSpeed_RestartReloadsUnpaused()
 	{
 		LoadRun();
 		Time.timeScale = 0.5f;
@@ -37,8 +37,9 @@ public class GameTests : Scene
 		Run("send Pause ClickOnPause", "send Pause ClickOnResume");
 		Assert.True(Time.timeScale == 0.5f && !AudioListener.pause && !Shown("Pause/Button_Resume"));
 		var road = Get<Road>("Road");
-		Run("send Pause ClickOnRestart");
+		Run("send Pause ClickOnPause", "send Pause ClickOnRestart");
 		Assert.NotSame(road, Get<Road>("Road"));
+		Assert.True(Time.timeScale == 0.5f && !AudioListener.pause);
 	}
 
 	[Fact]
@@ -69,7 +70,7 @@ public class GameTests : Scene
 	}
 
 	[Fact]
-	public void Death_PlaysTheClipThenSavesTheRun_ScoreFillsTheFirstSlotItBeats()
+	public void Death_PlaysTheClipThenSavesTheRun_ScoreTakesTheFirstSlotItBeats_TheRestMoveDown()
 	{
 		PlayerPrefs.SetInt("total_coin", 10);
 		PlayerPrefs.SetInt("high_score_0", 10);
@@ -82,7 +83,7 @@ public class GameTests : Scene
 		Assert.True(Is("Death") && Shown("Road"));
 		Run("wait 0.2");
 		Assert.True(Shown("Menu"));
-		Assert.Equal(new[] { 8, 3, 13, 10, 8, 0 },
+		Assert.Equal(new[] { 8, 3, 13, 10, 8, 5 },
 			new[] { "cur_score", "cur_coin", "total_coin", "high_score_0", "high_score_1", "high_score_2" }.Select(key => PlayerPrefs.GetInt(key)));
 	}
 
@@ -99,7 +100,7 @@ public class GameTests : Scene
 	}
 
 	[Fact]
-	public void PowerUps_Magnet_LastsTimeMagnetSeconds_BlinksOnlyInTheLast2()
+	public void PowerUps_Magnet_LastsTimeMagnetSeconds_BlinksOnlyInTheLast2_AnotherStartsItOver()
 	{
 		PlayerPrefs.SetInt("time_magnet", 4);
 		LoadRun();
@@ -111,6 +112,8 @@ public class GameTests : Scene
 		Assert.True(Get<Collider>("Road/Player/Magnet").enabled);
 		Run("wait 0.3");
 		Assert.False(Get<Collider>("Road/Player/Magnet").enabled || Shown("Road/Player/Effect_Magnet"));
+		Run("send Road/Player/Magnet GetItem magnet", "wait 3", "send Road/Player/Magnet GetItem magnet", "wait 3.8");
+		Assert.True(Get<Collider>("Road/Player/Magnet").enabled && Clip("Effect_Magnet", "blink"));
 	}
 
 	[Fact]

@@ -103,6 +103,13 @@ namespace UnityEngine
             File.WriteAllLines(FileName, Prefs.Select(p => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", p.Value.GetType().Name, p.Key, p.Value)));
     }
 
+    public sealed class Coroutine
+    {
+        internal IEnumerator body;
+        internal float resumeAt;
+        internal int frame;
+    }
+
     // The host's side: what the program that plays the engine's part calls to run frames and to
     // load levels.
     public static class Host
@@ -110,15 +117,8 @@ namespace UnityEngine
         public static string levelToLoad;
         public static bool quit;
         static int frameCount;
-        static readonly List<Routine> routines = new List<Routine>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-
-        class Routine
-        {
-            public IEnumerator body;
-            public float resumeAt;
-            public int frame;
-        }
 
         public static void Frame(float seconds)
         {
@@ -165,14 +165,17 @@ namespace UnityEngine
 
         static bool Running(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
-        internal static void StartCoroutine(IEnumerator body)
+        internal static Coroutine StartCoroutine(IEnumerator body)
         {
-            var routine = new Routine { body = body };
+            var routine = new Coroutine { body = body };
             if (Step(routine, frameCount)) routines.Add(routine);
+            return routine;
         }
 
+        internal static void StopCoroutine(Coroutine routine) => routines.Remove(routine);
+
         // Runs to the next yield; null or a number waits a frame, WaitForSeconds that much game time.
-        static bool Step(Routine r, int frame)
+        static bool Step(Coroutine r, int frame)
         {
             r.frame = frame;
             if (!r.body.MoveNext()) return false;

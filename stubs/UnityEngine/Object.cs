@@ -154,7 +154,8 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public static void print(object message) => Debug.Log(message);
-        public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(routine);
+        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(routine);
+        public void StopCoroutine(Coroutine routine) => Host.StopCoroutine(routine);
     }
 
     public class Transform : Component, IEnumerable
