@@ -542,7 +542,7 @@ namespace talteVo {
 		private List<UIControl> _childList;
 		
 		/// <summary>
-		/// Gets the child list grobsly level sorted.
+		/// Gets the child list, roughly sorted by level.
 		/// </summary>
 		/// <value>
 		/// The child list.
