@@ -125,7 +125,7 @@ public class CharacterAnimation : MonoBehaviour {
             yield return null;
         }
 
-        var roadScript = FindObjectOfType<Road>().GetComponent<Road>();
+        var roadScript = FindObjectOfType<Road>();
         PlayerPrefs.SetInt("cur_score", roadScript.score);
         PlayerPrefs.SetInt("cur_coin", roadScript.coins);
         PlayerPrefs.SetInt("total_coin", roadScript.coins + PlayerPrefs.GetInt("total_coin", 0));

@@ -96,7 +96,7 @@ public class MenuManager : MonoBehaviour
 				distanceTravelled = PlayerPrefs.GetInt("Distance");
 				naswarCollected = PlayerPrefs.GetInt ("total_coin");
 				scoreTotal = PlayerPrefs.GetInt ("cur_score", 0);
-				exitPrompt.gameObject.SetActive(false);
+				exitPrompt.SetActive(false);
 				
 				buttonUpgraded.isEnabled = false;
 				
@@ -114,7 +114,7 @@ public class MenuManager : MonoBehaviour
 			 // ClickOnExitNo undoes all three changes.
 			 if(Input.GetKey(KeyCode.Escape))
 			 {
-				exitPrompt.gameObject.SetActive(true);
+				exitPrompt.SetActive(true);
 				buttonFacebook.gameObject.SetActive(false);
 				buttonTwitter.gameObject.SetActive(false);
 			 }
@@ -191,7 +191,7 @@ public class MenuManager : MonoBehaviour
 		
 		void ClickOnExitNo ()
 		{
-			exitPrompt.gameObject.SetActive(false);
+			exitPrompt.SetActive(false);
 			buttonFacebook.gameObject.SetActive(true);
 			buttonTwitter.gameObject.SetActive(true);
 		}
@@ -203,12 +203,12 @@ public class MenuManager : MonoBehaviour
 
 		void OnClickRemoveAds ()
 		{
-			removeAds.gameObject.SetActive(true);
+			removeAds.SetActive(true);
 		}
 
 		void OnClickRemoveAdsOK ()
 		{
-			removeAds.gameObject.SetActive(false);
+			removeAds.SetActive(false);
 		}
 		
 		void ClickOnExitYes ()
@@ -452,11 +452,8 @@ public class MenuManager : MonoBehaviour
 				// Every button click sound takes the sound volume, since NGUI buttons play their
 				// own clip.
 				UIButtonSound[] btns = (UIButtonSound[])FindObjectsOfType (typeof(UIButtonSound));
-				UIButtonSound uibtn;
 				for (int i = 0; i < btns.Length; i++) {
-						uibtn = btns [i] as UIButtonSound;
-						
-						uibtn.volume = GameSetting.sndVolume;
+						btns [i].volume = GameSetting.sndVolume;
 				}
 		}
 		
@@ -520,11 +517,8 @@ public class MenuManager : MonoBehaviour
 				GameSetting.sndVolume = stepValue;
 				
 				UIButtonSound[] btns = (UIButtonSound[])FindObjectsOfType (typeof(UIButtonSound));
-				UIButtonSound uibtn;
 				for (int i = 0; i < btns.Length; i++) {
-						uibtn = btns [i] as UIButtonSound;
-						
-						uibtn.volume = GameSetting.sndVolume;
+						btns [i].volume = GameSetting.sndVolume;
 				}
 		}
 		
@@ -534,11 +528,8 @@ public class MenuManager : MonoBehaviour
 				// FindObjectsOfType and GameObject.Find only see active objects, so deactivated
 				// panels could no longer be found here.
 				UIPanel[] panels = (UIPanel[])FindObjectsOfType (typeof(UIPanel));
-				UIPanel uipanel;
 				for (int i = 0; i < panels.Length; i++) {
-						uipanel = panels [i] as UIPanel;
-						
-						uipanel.transform.localPosition = Vector3.right * 1000;
+						panels [i].transform.localPosition = Vector3.right * 1000;
 				}
 				
 				status = st;
@@ -653,11 +644,8 @@ public class MenuManager : MonoBehaviour
 		void HidePanels ()
 		{
 				UIPanel[] panels = (UIPanel[])FindObjectsOfType (typeof(UIPanel));
-				UIPanel uipanel;
 				for (int i = 0; i < panels.Length; i++) {
-						uipanel = panels [i] as UIPanel;
-						
-						InactiveObj (uipanel.gameObject);
+						InactiveObj (panels [i].gameObject);
 				}
 		}
 		

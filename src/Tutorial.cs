@@ -9,18 +9,18 @@ public class Tutorial : MonoBehaviour{
 		{
 			// Freezes the game until GotitButton restores time.
 			Time.timeScale = 0;
-			tutorialObject.gameObject.SetActive(true);
+			tutorialObject.SetActive(true);
 			// Set right away, so the tutorial shows only once even if it is never dismissed.
 			PlayerPrefs.SetInt("firstRun", 1);
 		}
 		else
 		{
-			tutorialObject.gameObject.SetActive(false);
+			tutorialObject.SetActive(false);
 		}
 	}
 	
 	void GotitButton(){
 		Time.timeScale = 1;
-		tutorialObject.gameObject.SetActive(false);	
+		tutorialObject.SetActive(false);	
 	}
 }
